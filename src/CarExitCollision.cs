@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class CarExitCollision : MonoBehaviour {
+
+	public string nameExit;
+	void OnTriggerEnter (Collider other) 
+	{
+		Messenger<string, bool>.Broadcast ("exitCarCol", nameExit,false);
+	}
+	
+	void OnTriggerExit(Collider other)
+	{
+		Messenger<string, bool>.Broadcast ("exitCarCol", nameExit,false);
+	}
+}

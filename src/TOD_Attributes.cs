@@ -1,0 +1,39 @@
+using UnityEngine;
+
+/// <summary>
+/// These attributes only hold the bound. They clamp nothing themselves.
+/// </summary>
+public class TOD_MinAttribute : PropertyAttribute
+{
+    public float min;
+
+    public TOD_MinAttribute(float min)
+    {
+        this.min = min;
+    }
+}
+
+public class TOD_MaxAttribute : PropertyAttribute
+{
+    public float max;
+
+    public TOD_MaxAttribute(float max)
+    {
+        this.max = max;
+    }
+}
+
+public class TOD_RangeAttribute : PropertyAttribute
+{
+    public float min;
+    public float max;
+
+    /// <summary>
+    /// Nothing checks that min is not above max.
+    /// </summary>
+    public TOD_RangeAttribute(float min, float max)
+    {
+        this.min = min;
+        this.max = max;
+    }
+}
