@@ -1,0 +1,6 @@
+// Stand-in for the mobile-controls asset: a touch pad, empty.
+using UnityEngine;
+
+public class Joystick : MonoBehaviour
+{
+}
