@@ -296,7 +296,8 @@ public class MenuManager : MonoBehaviour {
 			if(BuyEveryThing(priceCar[currentNumberCar - 1]))
 			{
 				ObscuredPrefs.SetBool("openCar" + currentNumberCar, true);
-				ObscuredPrefs.SetInt("car_selected", currentNumberCar);
+				openCar = true;
+				ObscuredPrefs.SetInt("selectedCar", currentNumberCar);
 				ObscuredPrefs.Save();
 				
 				btnUpg.SetActive(true);

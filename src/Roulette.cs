@@ -104,7 +104,6 @@ public class Roulette : MonoBehaviour
         var reward = centerGO.GetComponent<RouletteElement>().Reward;
         GetReward(reward.Money, reward.Tickets);
                 
-        ObscuredPrefs.SetInt("ticket", ObscuredPrefs.GetInt("ticket") + reward.Tickets);
         TicketsCounter.text = ObscuredPrefs.GetInt("ticket").ToString();
         ObscuredPrefs.Save();		
     }

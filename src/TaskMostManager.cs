@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
 /// Handles the "mostTask" job: it shows progress, and spawns one special car in place of the
@@ -61,9 +62,9 @@ public class TaskMostManager : MonoBehaviour {
 	/// shows when all three are at 2 (2+2+2 = 6).
 	/// </summary>
 	void GetProgress () {
-		progressTask1 = 1;
-		progressTask2 = 1;
-		progressTask3 = 0;
+		progressTask1 = ObscuredPrefs.GetInt ("progressGround");
+		progressTask2 = ObscuredPrefs.GetInt ("progressWood");
+		progressTask3 = ObscuredPrefs.GetInt ("progressZaval");
 
 		txProgress1.text = string.Empty + progressTask1 + "/2";
 		txProgress2.text = string.Empty + progressTask2 + "/2";

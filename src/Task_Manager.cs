@@ -53,16 +53,17 @@ public class Task_Manager : MonoBehaviour
 		if (countZaval == 5) {
 			zaval1.SetActive (false);
 			zaval2.SetActive (false);
+			SetProgress ();
 			taskGroundProgress = 0;
 			taskWoodProgress = 0;
 			taskZavalProgress = 0;
+			countZaval = 0;
 			ui_manager.UI_Windows_Action ("showManWin");
 			ui_manager.txRewardEndTask.text = "+" + 5000;
 			SetReward (5000);
 			Debug.Log ("14");
 			car_manager.SetArrow (false, null);
 			mostSclad.SetActive (false);
-			SetProgress ();
 			ui_manager.countZaval.SetActive (false);
 			car_manager.SetPlayerCar ();
 			car_manager.RespawnSpeccar ();
@@ -322,7 +323,7 @@ public class Task_Manager : MonoBehaviour
 		typeTask = Random.Range (1, 4);
 
 		GameObject[] points = GameObject.FindGameObjectsWithTag ("pointFinishTask");
-
+		distTask = 0;
 		while (distTask < 50) {
 
 
