@@ -136,7 +136,8 @@ namespace UnityEngine
 		}
 
 		public static GameObject Find(string name) { return Engine.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy); }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
+		// The newest match: a clone made at run time is found before the scene's own objects.
+		public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).LastOrDefault(); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
 	}
 }
