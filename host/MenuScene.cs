@@ -54,7 +54,7 @@ public static partial class Scenes
 		set.sound_manager = snd;
 
 		var mm = Add<MenuManager> (Obj ("MenuManager"));
-		mm.respawnCar = Obj ("respawnCar").transform;
+		mm.respawnCar = Obj ("respawnCar", null, 0, 0, 1).transform;
 
 		// Car prefabs: each with its inside camera, off until switchCam.
 		mm.cars = new GameObject[10];
