@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// Scene "level1": the town with the player's car, the man on foot, the jobs, their points and windows.
@@ -83,6 +84,18 @@ public static partial class Scenes
 		foreach (var f in typeof (WindowsManager).GetFields ())
 			if (f.Name.StartsWith ("window_"))
 				f.SetValue (wm, Win (f.Name, wmGo.transform).gameObject);
+		// Settings, always active so Start restores the saved settings; no Sounds_Manager here.
+		var set = Add<Settings_Manager> (Obj ("Settings_Manager"));
+		var sw = wm.window_Settings.transform;
+		var q = Btn ("btnQuality", sw).transform;
+		set.txLow = Label ("txLow", q, "Low", false).gameObject;
+		set.txNorm = Label ("txNorm", q, "Normal").gameObject;
+		set.txHight = Label ("txHight", q, "High", false).gameObject;
+		set.sound_slider = Add<Slider> (Ui ("sound_slider", sw, 200, 20));
+		set.sound_slider.value = 1;
+		var sh = Btn ("btnShadows", sw).transform;
+		set.shadows_no = Label ("shadows_no", sh, "Shadows off").gameObject;
+		set.shadows_yes = Label ("shadows_yes", sh, "Shadows on", false).gameObject;
 		var manTask = wm.window_ManTask.transform;
 		wm.mans = new GameObject[8];
 		for (int i = 0; i < 8; i++)

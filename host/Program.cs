@@ -211,6 +211,11 @@ public class GameHost
 			line += " pos " + rect.anchoredPosition + " size " + rect.sizeDelta;
 		else
 			line += " at " + t.position;
+		var light = t.GetComponent<Light> ();
+		if (light)
+			line += " shadows " + light.shadows;
+		if (t.GetComponent<AudioListener> ())
+			line += " volume " + AudioListener.volume;
 		if (t.localEulerAngles != Vector3.zero)
 			line += " rot " + t.localEulerAngles;
 		output.WriteLine (line);

@@ -167,6 +167,7 @@ public class Settings_Manager : MonoBehaviour
 	{
 		if (ObscuredPrefs.HasKey ("value_sound")) {
 			float _volume = ObscuredPrefs.GetFloat ("value_sound");
+			sound_value = _volume;
 			if (sound_manager) {
 				sound_manager.defaultSoundVolume = _volume;
 			}

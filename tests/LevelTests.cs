@@ -36,6 +36,16 @@ public class LevelTests
 	}
 
 	[Fact]
+	public void SavedShadows ()
+	{
+		var p = new Play ("Menu").Run ("click Settings_Manager ChoseShadows", "click Settings_Manager SaveSettings", "load level1");
+		Assert.Equal (LightShadows.Hard, p.Get<Light> ("DirectionalLight").shadows);
+		Assert.True (p.Obj ("shadows_yes").activeSelf);
+		p.Run ("click Settings_Manager ChoseShadows");
+		Assert.Equal (LightShadows.None, p.Get<Light> ("DirectionalLight").shadows);
+	}
+
+	[Fact]
 	public void TaxiLoser ()
 	{
 		var p = L ().Run ("send detailTask setStart TaskPoint2", "send detailTask showTask", "click WindowsManager ActoinOfButtonsClick beginTaskMan",

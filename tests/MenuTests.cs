@@ -334,9 +334,10 @@ public class MenuTests
 	public void SettingsRestored ()
 	{
 		var p = M ().Run (A + "settings", "click Settings_Manager ChoseQality", "click sound_slider set_value 0.3",
-			"click Settings_Manager SaveSettings", "load Menu", A + "settings");
+			"click Settings_Manager SaveSettings", "load Menu", A + "settings", "frames 5");
 		Assert.True (p.Active ("txHight"));
 		Assert.Equal (0.3f, p.Get<Slider> ("sound_slider").value, 3);
+		Assert.Equal (0.3f, AudioListener.volume, 3);
 	}
 
 	[Fact]
