@@ -171,11 +171,15 @@ public static partial class Scenes
 		// StartSpeed 1000 travels about 2.5 cards, so a spin from StartIdx 0 stops on Card3.
 		int[] money = { 100, 500, 1000, 0, 2000 }, tickets = { 0, 0, 1, 2, 0 };
 		rou.Elements = new RouletteElement[5];
+		// The win animation: about one second, its last event ends the show.
+		var win = new AnimationClip ();
+		win.AddEvent (new AnimationEvent { functionName = "OnAnimEnd", time = 1 });
 		for (int i = 0; i < 5; i++) {
 			var card = Ui ("Card" + (i + 1), strip, 280, 180);
 			Add<Image> (Ui ("Image", card.transform, 120, 120));
 			Label ("Reward", card.transform, ((money [i] > 0 ? "$" + money [i] : "") + (tickets [i] > 0 ? " +" + tickets [i] + " Ticket" : "")).Trim ());
 			Ui ("Glow", card.transform, 280, 180);
+			Add<Animation> (card).clip = win;
 			var el = Add<RouletteElement> (card);
 			el.Reward = new RouletteElement.RewardData { Money = money [i], Tickets = tickets [i] };
 			rou.Elements [i] = el;
@@ -206,6 +210,7 @@ public static partial class Scenes
 			dc.Icon = Add<Image> (Ui ("Icon", slot, 64, 64));
 			dc.Bonus = Label ("Bonus", slot);
 			var bb = Btn ("BottomBg", slot);
+			bb.GetComponent<Button> ().onClick.AddListener (db.GetBonusClick);
 			dc.BottomBg = bb.GetComponent<Image> ();
 			dc.Bottom = Label ("Bottom", bb.transform);
 			db._days.Add (dc);

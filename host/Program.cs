@@ -52,7 +52,10 @@ public class GameHost
 		int frames = 1;
 		switch (w [0]) {
 		case "click":
-			Click (Find (w [1]), w [2], w.Length > 3 ? string.Join (" ", w.Skip (3)) : null);
+			if (w.Length == 2)
+				Press (Find (w [1]));
+			else
+				Click (Find (w [1]), w [2], w.Length > 3 ? string.Join (" ", w.Skip (3)) : null);
 			break;
 		case "send":
 			Send (w [1], w.Skip (2).ToArray ());
@@ -135,6 +138,18 @@ public class GameHost
 			}
 		}
 		throw new ArgumentException ("no method " + method + " on " + go.name);
+	}
+
+	/// <summary>
+	/// A tap on OBJ's Button: its onClick runs only while the Button is enabled and the object active.
+	/// </summary>
+	static void Press (GameObject go)
+	{
+		var button = go.GetComponent<UnityEngine.UI.Button> ();
+		if (button == null)
+			throw new ArgumentException ("no Button on " + go.name);
+		if (button.enabled && go.activeInHierarchy)
+			button.onClick.Invoke ();
 	}
 
 	static void Invoke (MethodInfo m, object target, object[] args)

@@ -241,14 +241,14 @@ public class MenuTests
 	{
 		var p = M ("ticket", "1").Run (A + "roullete", "click rouletteScreen StartClick");
 		Assert.Equal ("0", p.Text ("TicketsCounter"));
-		p.Run ("frames 300");
+		p.Run ("frames 150");
 		Assert.True (p.Active ("Darkground"));
 		Assert.True (p.Active ("rouletteScreen/Card3(Clone)"));
 		Assert.Equal (1000, Play.Pref ("money"));
 		// Card3 is "+1 Ticket": exactly one back
 		Assert.Equal (1, Play.Pref ("ticket"));
 		Assert.Equal ("1", p.Text ("TicketsCounter"));
-		p.Run ("click Card3(Clone) OnAnimEnd");
+		p.Run ("frames 60");
 		Assert.False (p.Active ("Darkground"));
 		Assert.Throws<ArgumentException> (() => p.Obj ("Card3(Clone)"));
 		p.Run ("click rouletteScreen BackClick");
@@ -282,12 +282,15 @@ public class MenuTests
 		Assert.Equal ("+$500", p.Text ("Day1/Bonus"));
 		Assert.Equal ("+1 Ticket\n+1000", p.Text ("Day2/Bonus"));
 		Assert.Equal ("GET BONUS", p.Text ("Day1/BottomBg/Bottom"));
-		p.Run ("click dailyScreen GetBonusClick");
+		p.Run ("click Day1/BottomBg");
 		Assert.Equal (500, Play.Pref ("money"));
 		Assert.Equal (2, PlayerPrefs.GetInt ("DailyDay"));
 		Assert.Equal ("Day 2", p.Text ("Day1/Day"));
 		Assert.Contains (p.Text ("Day1/BottomBg/Bottom"), new[] { "23:59:59", "23:59:58" });
 		Assert.False (p.Get<Button> ("Day1/BottomBg").enabled);
+		p.Run ("click Day1/BottomBg");
+		Assert.Equal (500, Play.Pref ("money"));
+		Assert.Equal ("Day 2", p.Text ("Day1/Day"));
 	}
 
 	[Fact]

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): time, application, prefs, log, input, physics, camera, audio, light, attributes.
+// Stand-in for the Unity engine (UnityEngine): time, application, prefs, log, input, physics, camera, audio, light, animation, attributes.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -232,11 +232,41 @@ namespace UnityEngine
 		public static int GetQualityLevel() { return level; }
 	}
 
+	public class AnimationEvent
+	{
+		public string functionName;
+		public float time;
+	}
+
+	// A clip of events only; it ends at its last event.
+	public class AnimationClip : Object
+	{
+		readonly List<AnimationEvent> events = new List<AnimationEvent>();
+		public float length { get { return events.Count == 0 ? 0 : events.Max(e => e.time); } }
+		public void AddEvent(AnimationEvent evt) { events.Add(evt); }
+		internal IEnumerable<AnimationEvent> Between(float from, float to, bool end) { return events.Where(e => e.time >= from && (e.time < to || end)).ToList(); }
+	}
+
+	// Plays its clip over the frames, sending each event to the object's components at its time.
 	public class Animation : Behaviour
 	{
+		public AnimationClip clip;
+		float t;
 		public bool isPlaying { get; private set; }
-		public bool Play() { isPlaying = true; return true; }
+		public bool Play() { if (clip == null) return false; t = 0; isPlaying = true; return true; }
 		public void Stop() { isPlaying = false; }
+
+		void Update()
+		{
+			if (!isPlaying)
+				return;
+			float from = t;
+			t += Time.deltaTime;
+			bool end = t >= clip.length;
+			isPlaying = !end;
+			foreach (var e in clip.Between(from, t, end))
+				gameObject.SendMessage(e.functionName);
+		}
 	}
 
 	public abstract class PropertyAttribute : Attribute { }
