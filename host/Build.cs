@@ -52,6 +52,20 @@ public static partial class Scenes
 		return go;
 	}
 
+	/// <summary>
+	/// Settings_Manager's controls: quality labels, the sound slider and the shadows labels, under the given parents.
+	/// </summary>
+	static void SettingsControls (Settings_Manager set, Transform quality, GameObject slider, Transform shadows)
+	{
+		set.txLow = Label ("txLow", quality, "Low", false).gameObject;
+		set.txNorm = Label ("txNorm", quality, "Normal").gameObject;
+		set.txHight = Label ("txHight", quality, "High", false).gameObject;
+		set.sound_slider = Add<Slider> (slider);
+		set.sound_slider.value = 1;
+		set.shadows_no = Label ("shadows_no", shadows, "Shadows off").gameObject;
+		set.shadows_yes = Label ("shadows_yes", shadows, "Shadows on", false).gameObject;
+	}
+
 	static T Add<T> (GameObject go) where T : Component
 	{
 		return go.AddComponent<T> ();

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Scene "level1": the town with the player's car, the man on foot, the jobs, their points and windows.
@@ -87,15 +86,7 @@ public static partial class Scenes
 		// Settings, always active so Start restores the saved settings; no Sounds_Manager here.
 		var set = Add<Settings_Manager> (Obj ("Settings_Manager"));
 		var sw = wm.window_Settings.transform;
-		var q = Btn ("btnQuality", sw).transform;
-		set.txLow = Label ("txLow", q, "Low", false).gameObject;
-		set.txNorm = Label ("txNorm", q, "Normal").gameObject;
-		set.txHight = Label ("txHight", q, "High", false).gameObject;
-		set.sound_slider = Add<Slider> (Ui ("sound_slider", sw, 200, 20));
-		set.sound_slider.value = 1;
-		var sh = Btn ("btnShadows", sw).transform;
-		set.shadows_no = Label ("shadows_no", sh, "Shadows off").gameObject;
-		set.shadows_yes = Label ("shadows_yes", sh, "Shadows on", false).gameObject;
+		SettingsControls (set, Btn ("btnQuality", sw).transform, Ui ("sound_slider", sw, 200, 20), Btn ("btnShadows", sw).transform);
 		var manTask = wm.window_ManTask.transform;
 		wm.mans = new GameObject[8];
 		for (int i = 0; i < 8; i++)

@@ -148,15 +148,9 @@ public static partial class Scenes
 		vg.padding = new RectOffset (5, 5, 10, 10);
 		vg.spacing = 6;
 		var q = LayoutKid (Btn ("btnQuality", col.transform), 4, 0, 0, 6, 200, 40).transform;
-		set.txLow = Label ("txLow", q, "Low", false).gameObject;
-		set.txNorm = Label ("txNorm", q, "Normal").gameObject;
-		set.txHight = Label ("txHight", q, "High", false).gameObject;
 		var sl = LayoutKid (Ui ("sound_slider", col.transform, 200, 20), 0, 10, 4, 0, 240, 20);
-		set.sound_slider = Add<Slider> (sl);
-		set.sound_slider.value = 1;
 		var sh = LayoutKid (Btn ("btnShadows", col.transform), 8, 8, 0, 0, 180, 40).transform;
-		set.shadows_no = Label ("shadows_no", sh, "Shadows off").gameObject;
-		set.shadows_yes = Label ("shadows_yes", sh, "Shadows on", false).gameObject;
+		SettingsControls (set, q, sl, sh);
 		LocText ("txLanguage", Btn ("btnLanguage", sets).transform, "language");
 
 		// Roulette: five cards on a 600-wide strip; the winner's clone shows over Darkground.
