@@ -139,7 +139,7 @@ public class DailyBonus : MonoBehaviour
         }
 
         if (readyDailyBonus)
-            _days[0].SetBottom("GET BONUS", ButtonColor, Color.black, true);
+            _days[0].SetBottom("GET BONUS", ButtonColor, ButtonTextColor, true);
 
         int curUnixTime = GetCurrentUnixTime() - _lastDate;
         // Assumes _days holds at least four slots.

@@ -23,6 +23,7 @@ public class ManSitInCar : MonoBehaviour {
 		} 
 		else 
 		{
+			Messenger<GameObject, GameObject, string>.Broadcast ("showSitInCar", null, null, string.Empty);
 		}
 	}
 }

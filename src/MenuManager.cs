@@ -526,6 +526,7 @@ public class MenuManager : MonoBehaviour {
 				{
 					upgSpeed++;
 					ObscuredPrefs.SetInt("upgSpeed" + currentNumberCar, upgSpeed);
+					txCountSpeed.text = ""+ currentCarController.maxspeed * (1.0f + (upgSpeed * 0.1f)) * 2.0f;
 					if(upgSpeed < 3)
 					{
 						txSpeedPrice.text = "" + defaultPrice * (upgSpeed + 1);
@@ -544,6 +545,7 @@ public class MenuManager : MonoBehaviour {
 				{
 					upgPower++;
 					ObscuredPrefs.SetInt("upgPower" + currentNumberCar, upgPower);
+					txCountPower.text = ""+ currentCarController.engineTorque * (1.0f + (upgPower * 0.1f));
 					
 					if(upgPower < 3)
 					{

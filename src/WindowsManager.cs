@@ -144,6 +144,7 @@ public class WindowsManager : MonoBehaviour {
 		{
 		case "pause":
 			CloseAllWindows();
+			Time.timeScale = 0;
 			window_Pause.SetActive(true);
 			break;
 

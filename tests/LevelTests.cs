@@ -209,6 +209,7 @@ public class LevelTests
 	{
 		var p = L ().Run ("send showWindow pause");
 		Assert.True (p.Active ("window_Pause"));
+		Assert.Equal (0, Time.timeScale);
 		p.Run ("send showWindow map");
 		Assert.False (p.Active ("window_Pause"));
 		Assert.True (p.Active ("window_Map"));
@@ -231,19 +232,31 @@ public class LevelTests
 	public void OnFoot ()
 	{
 		string exit = null;
-		Action<string, bool> f = (n, b) => exit = n;
+		bool open = false;
+		Action<string, bool> f = (n, b) => { exit = n; open = b; };
+		GameObject seen = null;
+		Action<GameObject, GameObject, string> s = (m, c, t) => seen = c;
 		var p = L ();
 		Assert.Same (p.Obj ("PlayerCar"), p.Get<ManSitInCar> ("Man").car);
 		Assert.Same (p.Get<Joystick> ("JoystickLeft"), p.Get<FirstPersonControl> ("Man").moveTouchPad);
 		Assert.Same (p.Get<Joystick> ("JoystickRight"), p.Get<FirstPersonControl> ("Man").rotateTouchPad);
-		p.Run ("mouse 2 10");
+		Messenger<GameObject, GameObject, string>.AddListener ("showSitInCar", s);
+		p.Run ("frames 1");
+		Assert.Same (p.Obj ("PlayerCar"), seen);
+		// Looking away into empty space clears the prompt's car
+		p.Run ("mouse 2 10", "frames 1");
+		Messenger<GameObject, GameObject, string>.RemoveListener ("showSitInCar", s);
+		Assert.Null (seen);
 		Vector3 e = p.Obj ("Man").transform.localEulerAngles;
 		Assert.Equal (300, e.x, 2);
 		Assert.Equal (30, e.y, 2);
 		Messenger<string, bool>.AddListener ("exitCarCol", f);
 		p.Run ("enter CarExit Man");
-		Messenger<string, bool>.RemoveListener ("exitCarCol", f);
 		Assert.Equal ("exitLeft", exit);
+		Assert.True (open);
+		p.Run ("exit CarExit Man");
+		Messenger<string, bool>.RemoveListener ("exitCarCol", f);
+		Assert.False (open);
 	}
 
 	[Fact]
