@@ -31,8 +31,8 @@ public class TOD_Animation : MonoBehaviour
 
     protected void Update()
     {
-        // Wind is split into components, with sun driving u and cos driving w.
-        float sun = Mathf.Sin(Mathf.Deg2Rad * WindDegrees);
+        // Wind is split into components, with sin driving u and cos driving w.
+        float sin = Mathf.Sin(Mathf.Deg2Rad * WindDegrees);
         float cos = Mathf.Cos(Mathf.Deg2Rad * WindDegrees);
         float time = Time.deltaTime * 0.001f;
 
@@ -45,7 +45,7 @@ public class TOD_Animation : MonoBehaviour
         // v advances by 0.0001 per second regardless of wind, turning the billboards fully once
         // every 10000 seconds.
         v += time * 0.1f;
-        u -= speed * sun;
+        u -= speed * sin;
         w -= speed * cos;
 
         // This keeps each value in [0,1), negatives too. For example, -0.2 becomes 0.8.

@@ -24,7 +24,7 @@ public class TaskMostManager : MonoBehaviour {
 	public GameObject pointZaval1;
 	public GameObject pointZaval2;
 
-	GameObject[] scars;
+	GameObject[] specCars;
 	GameObject carTask;
 
 	int typeTask = 1;
@@ -84,11 +84,11 @@ public class TaskMostManager : MonoBehaviour {
 
 	public void BeginTask (string _name) {
 
-		// Stored so EndTas can re-enable them, because a tag search does not return inactive
+		// Stored so EndTask can re-enable them, because a tag search does not return inactive
 		// objects.
-		scars = GameObject.FindGameObjectsWithTag("SpecialCar");
-		foreach (GameObject scar in scars)
-			scar.SetActive(false);
+		specCars = GameObject.FindGameObjectsWithTag("SpecialCar");
+		foreach (GameObject specCar in specCars)
+			specCar.SetActive(false);
 
 		// Values outside 1..3 spawn nothing, and carTask keeps its old value.
 		switch (typeTask) {
@@ -107,9 +107,9 @@ public class TaskMostManager : MonoBehaviour {
 		Messenger<bool,string>.Broadcast("showBtnTask",false, string.Empty);
 	}
 
-	void EndTas () {
-		foreach (GameObject scar in scars)
-			scar.SetActive(true);
+	void EndTask () {
+		foreach (GameObject specCar in specCars)
+			specCar.SetActive(true);
 		
 		// This uses Unity's null check, so a car that was already destroyed is skipped.
 		if (carTask)

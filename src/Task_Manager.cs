@@ -70,8 +70,8 @@ public class Task_Manager : MonoBehaviour
 			foreach (GameObject go in pointsBeginTask) {
 				go.SetActive (true);
 			}
-			foreach (GameObject _go_ in pointsBeginMostTask) {
-				_go_.SetActive (true);
+			foreach (GameObject go in pointsBeginMostTask) {
+				go.SetActive (true);
 			}
 		}
 	}
@@ -159,8 +159,8 @@ public class Task_Manager : MonoBehaviour
 			foreach (GameObject go in pointsBeginTask) {
 				go.SetActive (true);
 			}
-			foreach (GameObject _go_ in pointsBeginMostTask) {
-				_go_.SetActive (true);
+			foreach (GameObject go in pointsBeginMostTask) {
+				go.SetActive (true);
 			}
 			Messenger<bool>.Broadcast ("setWood", false);
 			GameObject[] destroy_fpc = GameObject.FindGameObjectsWithTag ("fpc");
@@ -195,8 +195,8 @@ public class Task_Manager : MonoBehaviour
 		foreach (GameObject go in pointsBeginTask) {
 			go.SetActive (false);
 		}
-		foreach (GameObject _go_ in pointsBeginMostTask) {
-			_go_.SetActive (false);
+		foreach (GameObject go in pointsBeginMostTask) {
+			go.SetActive (false);
 		}
 	}
 
@@ -291,8 +291,8 @@ public class Task_Manager : MonoBehaviour
 		foreach (GameObject go in pointsBeginTask) {
 			go.SetActive (false);
 		}
-		foreach (GameObject _go_ in pointsBeginMostTask) {
-			_go_.SetActive (false);
+		foreach (GameObject go in pointsBeginMostTask) {
+			go.SetActive (false);
 		}
 
 
@@ -308,8 +308,8 @@ public class Task_Manager : MonoBehaviour
 		foreach (GameObject go in pointsBeginTask) {
 			go.SetActive (true);
 		}
-		foreach (GameObject _go_ in pointsBeginMostTask) {
-			_go_.SetActive (true);
+		foreach (GameObject go in pointsBeginMostTask) {
+			go.SetActive (true);
 		}
 		Destroy (GameObject.FindGameObjectWithTag ("finishTask"));
 		if (typeTask == 3) {
