@@ -17,8 +17,8 @@ public class DailyBonus : MonoBehaviour
     public Reward[] DayReward;
     public List<DayController> _days = new List<DayController>(4);
 
-    private int _lastDate = default(int);
-    private int _curDay = default(int);
+    private int _lastDate;
+    private int _curDay;
 
     DateTime timeLastVisit;
     DateTime nowTime;
@@ -28,7 +28,7 @@ public class DailyBonus : MonoBehaviour
         get
         {
             // True once more than 86400 seconds (one day) have passed since the last claim.
-            return _lastDate + 86400 < GetCurrentUnixTime() ? true : false;
+            return _lastDate + 86400 < GetCurrentUnixTime();
         }
     }
 
@@ -44,13 +44,6 @@ public class DailyBonus : MonoBehaviour
         SaveData();
 
         UpdateBoardInfo();
-
-        nowTime = DateTime.Now;
-
-        DateTime nextVisit = nowTime + TimeSpan.FromDays(1);
-
-        TimeSpan timeLeft = nextVisit - nowTime;
-
     }
 
 

@@ -265,8 +265,7 @@ public class MenuManager : MonoBehaviour {
 				
 			}
 			
-			GameObject tempObjInnerCam = currentCarController.insideCam;
-			Messenger<GameObject, bool>.Broadcast ("innerCam", tempObjInnerCam, false);
+			Messenger<GameObject, bool>.Broadcast ("innerCam", currentCarController.insideCam, false);
 			
 			GameObject.FindGameObjectWithTag("MainCamera").GetComponent<AudioListener>().enabled = true;
 			
@@ -309,8 +308,7 @@ public class MenuManager : MonoBehaviour {
 		case "switchCam":
 			
 			innerCamActive = !innerCamActive;
-			tempObjInnerCam = currentCarController.insideCam;
-			Messenger<GameObject, bool>.Broadcast ("innerCam", tempObjInnerCam, innerCamActive);
+			Messenger<GameObject, bool>.Broadcast ("innerCam", currentCarController.insideCam, innerCamActive);
 			print (innerCamActive);
 			GameObject.FindGameObjectWithTag("MainCamera").GetComponent<AudioListener>().enabled = !innerCamActive;
 			break;
@@ -348,8 +346,7 @@ public class MenuManager : MonoBehaviour {
 	void SetNoInnerCam()
 	{
 		innerCamActive = false;
-		GameObject tempObjInnerCam = currentCarController.insideCam;
-		Messenger<GameObject, bool>.Broadcast ("innerCam", tempObjInnerCam, innerCamActive);
+		Messenger<GameObject, bool>.Broadcast ("innerCam", currentCarController.insideCam, innerCamActive);
 	}
 	
 	void BackCar()
