@@ -161,14 +161,14 @@ public class UI_Car_Manager : MonoBehaviour {
 			case "4WD":
 				Messenger<string>.Broadcast("actionCar", "4WD");
 				// The selected drive mode gets the pink tint, and the other goes back to white.
-				btn2WD.GetComponent<Image> ().color = new Color (1f, 1f, 1f);
+				btn2WD.GetComponent<Image> ().color = Color.white;
 				btn4WD.GetComponent<Image> ().color = new Color (1f, 0.8f, 0.8f, 1f);
 				break;
 			
 			case "2WD":
 				Messenger<string>.Broadcast("actionCar", "2WD");
 				btn2WD.GetComponent<Image> ().color = new Color(1f,0.8f,0.8f,1f);
-				btn4WD.GetComponent<Image> ().color = new Color (1f, 1f, 1f, 1f);
+				btn4WD.GetComponent<Image> ().color = Color.white;
 
 				break;
 		
