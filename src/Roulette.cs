@@ -278,8 +278,7 @@ public class Roulette : MonoBehaviour
         // Вычисляем позиции
         for (int i = 1; i < Elements.Length; i++)
         {
-            float pos = Elements[0].position + i * Distance;
-            Elements[i].position = pos;
+            Elements[i].position = Elements[0].position + i * Distance;
         }
     }
     
